@@ -74,13 +74,13 @@ namespace InedibleNeurons
         {
             if (!self.room.game.IsArenaSession)
             {
-                var room = self.room.world.region.name;
+                var region = self.room.world.region.name;
                 
-                if (room.Equals("SL")) return OS1;
+                if (region.Equals("SL")) return OS1;
 
-                if (spawnRegions.Contains(room)) return ON1;
+                if (spawnRegions.Contains(region)) return ON1;
                 
-                if (otherRegions.Contains(room)) return OO1;
+                if (otherRegions.Contains(region)) return OO1;
             }
 
             return orig(self);
@@ -91,13 +91,13 @@ namespace InedibleNeurons
         {
             if (!self.room.game.IsArenaSession)
             {
-                var room = self.room.world.region.name;
+                var region = self.room.world.region.name;
 
-                if (room.Equals("SL")) return OS1 && orig(self);
+                if (region.Equals("SL")) return OS1 && orig(self);
 
-                if (spawnRegions.Contains(room)) return ON1 && orig(self);
+                if (spawnRegions.Contains(region)) return ON1 && orig(self);
 
-                if (otherRegions.Contains(room)) return OO1 && orig(self);
+                if (otherRegions.Contains(region)) return OO1 && orig(self);
             }
 
             return orig(self);
@@ -107,13 +107,13 @@ namespace InedibleNeurons
         {
             if (!self.room.game.IsArenaSession && obj is OracleSwarmer)
             {
-                var room = self.room.world.region.name;
+                var region = self.room.world.region.name;
 
-                if (room.Equals("SL")) return INOptions.S2.Value;
+                if (region.Equals("SL")) return INOptions.S2.Value;
 
-                if (spawnRegions.Contains(room)) return INOptions.N2.Value;
+                if (spawnRegions.Contains(region)) return INOptions.N2.Value;
                 
-                if (otherRegions.Contains(room)) return INOptions.O2.Value;
+                if (otherRegions.Contains(region)) return INOptions.O2.Value;
             }
 
             return orig(self, obj);
@@ -122,13 +122,13 @@ namespace InedibleNeurons
         {
             if (!self.room.game.IsArenaSession && testObj is SSOracleSwarmer)
             {
-                var room = self.room.world.region.name;
+                var region = self.room.world.region.name;
 
-                if (room.Equals("SL")) return !OS1 || orig(self, testObj);
+                if (region.Equals("SL")) return !OS1 || orig(self, testObj);
 
-                if (spawnRegions.Contains(room)) return !ON1 || orig(self, testObj);
+                if (spawnRegions.Contains(region)) return !ON1 || orig(self, testObj);
 
-                if (otherRegions.Contains(room)) return !OO1 || orig(self, testObj);
+                if (otherRegions.Contains(region)) return !OO1 || orig(self, testObj);
             }
 
             return orig(self, testObj);
